@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Text.Json;
+using System.Threading.Tasks;
+using Microsoft.Maui;
+
+using MelnoRen.Data.Model.Parameters;
+using MelnoRen.Data.Model.Local;
+using MelnoRen.Data.Interfaces;
+
+namespace MelnoRen.Data.Services
+{
+    public class IpssService : IIpssService
+    {
+
+        HttpClient _client;
+        JsonSerializerOptions _serializerOptions;
+        HttpClientHandler handler = new HttpClientHandler();
+
+        public IpssService()
+        {
+            _client = new HttpClient();
+            _serializerOptions = new JsonSerializerOptions
+            {
+                PropertyNamingPolicy = JsonNamingPolicy.CamelCase,
+                WriteIndented = true
+            };
+        }
+
+        public async Task<List<IPSs>> GetIpss()
+        {
+            try
+            {
+                Uri uri = new Uri(string.Format(Constants.Services_Selberio_API_NG, "api/ipss/getipss", string.Empty));
+
+                if (_client.DefaultRequestHeaders != null)
+                {
+                    _client.DefaultRequestHeaders.Remove("Authorization");
+                }
+                _client.DefaultRequestHeaders.Add("Authorization", "Bearer " + Preferences.Default.Get("Token", ""));
+
+                HttpResponseMessage _Response = await _client.GetAsync(uri);
+
+                if (_Response.IsSuccessStatusCode)
+                {
+                    var content = await _Response.Content.ReadAsStringAsync();
+                    return JsonSerializer.Deserialize<List<IPSs>>(content, _serializerOptions);
+                }
+                else
+                {
+                    return null;
+                }
+            }
+            catch (Exception ex)
+            {
+                return null;
+            }
+
+        }
+
+        
+    }
+}
