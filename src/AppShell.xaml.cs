@@ -6,9 +6,9 @@ public partial class AppShell : Shell
 	{
 		InitializeComponent();
 
-		// Registers MainPage under the same route name the shell already uses for its first flyout
-		// item.
-		Routing.RegisterRoute("MainPage", typeof(MainPage));
+		// Registers the request page under the same route name the shell already uses for its first
+		// flyout item.
+		Routing.RegisterRoute("MainPage", typeof(SolicitarVehiculo));
 		Routing.RegisterRoute(nameof(SolicitarVehiculo), typeof(SolicitarVehiculo));
 	}
 }

@@ -10,7 +10,7 @@ namespace MelnoRen;
 
 public partial class SolicitarVehiculo : ContentPage
 {
-    ObservableCollection<IPSNuevo> ips = new();
+    ObservableCollection<IPSNuevo> listaIps = new();
     ObservableCollection<Profesional> funcionarios;
     ObservableCollection<Profesional> cedulaFiltrados;
     IPSNuevo ipsSeleccionada;
@@ -32,16 +32,16 @@ public partial class SolicitarVehiculo : ContentPage
     Label lblDatos;
     RadBarcode qrCode;
     Label lblQr;
-
-    public SolicitarVehiculo()
-    {
-        InitializeComponent();
-        api = new ApiService();
-        txtCedula.TextChanged += TxtCedula_TextChanged;
-        AsignarIps();
-        verificarSolicitud();
-    }
-
+    RadEntry txtBuscar;
+    DatePicker fechaFiltro;
+    RadButton btnLimpiarBusqueda;
+    RadButton btnActualizar;
+    Label lblCantidadSolicitudes;
+    Label lblEmptyRecientes;
+    CollectionView ContenedorSolicitudesRecientes;
+    Label lblCantidadPasadas;
+    Label lblEmptySolicitudesPasadas;
+    CollectionView ContenedorSolicitudesPasadas;
 
     private async void AsignarIps()
     {
@@ -53,28 +53,12 @@ public partial class SolicitarVehiculo : ContentPage
             var primeraIps = listaResultado.First();
             if (primeraIps != null)
             {
-                ips = listaResultado;
-                cboIps.ItemsSource = ips;
+                listaIps = listaResultado;
+                cboIps.ItemsSource = listaIps;
                 cboIps.SelectedIndex = 0;
             }
         }
     }
-    private void cboIps_SelectionChanged(object sender, ComboBoxSelectionChangedEventArgs e)
-    {
-        // Comprobar si hay un ítem seleccionado
-        if (cboIps.SelectedItem != null)
-        {
-            var ipsElegida = cboIps.SelectedItem as IPSNuevo;
-            if (ipsElegida != null)
-            {
-                ipsSeleccionada = ipsElegida;
-                cargarFuncionariosPorIps(ipsElegida);
-            }
-    
-        }
-    }
-
-
     private async void cargarFuncionariosPorIps(IPSNuevo ips)
     {
         var funcionariosIpsResultados = await api.GetFuncionariosPorIps(ips.idIPS);
@@ -85,19 +69,6 @@ public partial class SolicitarVehiculo : ContentPage
             // Replacing the list also resets the document filter's source used by
             // TxtCedula_TextChanged.
             cboFuncionario.SelectedIndex = 0;
-        }
-    }
-
-    private void cboFuncionario_SuggestionItemSelected(object sender, Telerik.Maui.Controls.AutoComplete.SuggestionItemSelectedEventArgs e)
-    {
-        if (cboFuncionario.SelectedItem != null)
-        {
-            var ipsElegida = cboFuncionario.SelectedItem as Profesional;
-            if (ipsElegida != null)
-            {
-                txtCedula.Text = ipsElegida.documento.ToString();
-            }
-
         }
     }
 
@@ -281,43 +252,6 @@ public partial class SolicitarVehiculo : ContentPage
     }
 
     /// <summary>
-    /// Handles btnConfirmar on the first tab, and only rechecks the saved request.
-    /// </summary>
-    private void RadButton_Clicked(object sender, EventArgs e)
-    {
-        verificarSolicitud();
-    }
-
-
-    /// <summary>
-    /// Handles btnSolicitar, as wired in InitializeComponent. A match fills the programme and
-    /// profession lists and moves to the confirm tab.
-    /// </summary>
-    private async void btnConfirmar_Clicked(object sender, EventArgs e)
-    {
-        var cedula = txtCedula.Text;
-        var celular = txtCelular.Text;
-        var profesional = await AsignarDatosFuncionario(cedula, celular);
-        if (profesional == null)
-        {
-            contenedorTabView();
-
-
-        }
-        else
-        {
-
-            cargarProfesionNuevo(hdrConfirmar);
-            cargarProgramaNuevo(hdrConfirmar);
-            tabView.SelectedIndex = 1;
-        }
-
-
-
-
-    }
-
-    /// <summary>
     /// Returns null when the document is not an integer or when no staff member has both that
     /// document and that phone.
     /// </summary>
@@ -333,21 +267,6 @@ public partial class SolicitarVehiculo : ContentPage
 
         return datosFuncionario;
     }
-
-
-    private async void btnRecargar_Clicked(object sender, EventArgs e)
-    {
-        cargarProfesionNuevo(hdrConfirmar);
-        cargarProgramaNuevo(hdrConfirmar);
-
-    }
-
-    private async void tabView_SelectionChanged(object sender, EventArgs e)
-    {
-        verificarSolicitud();
-
-    }
-
 
 
     /// <summary>
@@ -537,6 +456,7 @@ public partial class SolicitarVehiculo : ContentPage
             DropDownBorderColor = Colors.White,
             DropDownBackgroundColor = Colors.Black,
         };
+        cboIps.ItemTemplate = CreateIpsNombreTemplate();
         cboIps.SetValue(ComboBoxHelper.AutoWidthEnabledProperty, true);
         cboIps.SetValue(RadBorder.BorderColorProperty, Colors.Black);
         cboIps.SelectionChanged += cboIps_SelectionChanged;
@@ -556,6 +476,7 @@ public partial class SolicitarVehiculo : ContentPage
             SuggestionViewBackgroundColor = Colors.Black,
             HorizontalOptions = LayoutOptions.FillAndExpand,
         };
+        cboFuncionario.SuggestionItemTemplate = CrearPlantillaNombreProfesional();
         cboFuncionario.SetValue(ComboBoxHelper.AutoWidthEnabledProperty, true);
         cboFuncionario.SetValue(RadBorder.BorderColorProperty, Colors.Black);
         cboFuncionario.SuggestionItemSelected += cboFuncionario_SuggestionItemSelected;
@@ -634,6 +555,7 @@ public partial class SolicitarVehiculo : ContentPage
             DropDownBackgroundColor = Colors.Black,
             DisplayMemberPath = "Nombre",
         };
+        cboPrograma.ItemTemplate = new DataTemplate(LoadSubProgramaTemplate);
         cboPrograma.SetValue(RadBorder.BorderColorProperty, Colors.Black);
 
         cboProfesion = new RadComboBox
@@ -727,11 +649,114 @@ public partial class SolicitarVehiculo : ContentPage
         };
         tabView.Items.Add(hdrVerQr);
 
+        // Pestaña para ver las solicitudes del profesional
+        txtBuscar = new RadEntry
+        {
+            StyleId = "txtBuscar",
+            Margin = new Thickness(20, 0),
+            TextColor = Colors.White,
+            Placeholder = "Buscar",
+            PlaceholderColor = Colors.White,
+            BackgroundColor = Colors.Black,
+            FontSize = 16,
+        };
+        txtBuscar.TextChanged += OnBuscarTextChanged;
+
+        fechaFiltro = new DatePicker
+        {
+            StyleId = "fechaFiltro",
+            Date = null,
+            Margin = new Thickness(20, 0),
+            TextColor = Colors.White,
+            BackgroundColor = Colors.Black,
+        };
+        fechaFiltro.DateSelected += OnFechaCambio;
+
+        btnLimpiarBusqueda = new RadButton
+        {
+            StyleId = "btnLimpiarBusqueda",
+            Text = "Limpiar Busqueda",
+            IsVisible = false,
+            CornerRadius = 15,
+            FontSize = 18,
+            Margin = new Thickness(70, 10),
+            BackgroundColor = verdeBoton,
+        };
+        btnLimpiarBusqueda.Clicked += OnLimpiarBusqueda;
+
+        btnActualizar = new RadButton
+        {
+            StyleId = "btnActualizar",
+            Text = "Actualizar",
+            CornerRadius = 15,
+            FontSize = 18,
+            Margin = new Thickness(70, 10),
+            BackgroundColor = verdeBoton,
+        };
+        btnActualizar.Clicked += OnActualizar;
+
+        CollectionView CrearListaSolicitudes(string nombre) => new CollectionView
+        {
+            StyleId = nombre,
+            ItemTemplate = new DataTemplate(() =>
+            {
+                var lblSolicitud = CrearTexto("", 16);
+                lblSolicitud.SetBinding(Label.TextProperty, new Binding("NUConsecutivo", stringFormat: "Solicitud #{0}"));
+                var lblFecha = CrearTexto("", 16);
+                lblFecha.SetBinding(Label.TextProperty, new Binding("FechaHoraSalidaDeseada", stringFormat: "{0:yyyy-MM-dd HH:mm}"));
+                var lblEstado = CrearTexto("", 16);
+                lblEstado.SetBinding(Label.TextProperty, "NOM_ESTADO");
+                var lblOrigen = CrearTexto("", 16);
+                lblOrigen.SetBinding(Label.TextProperty, "DireccionOrigen");
+                var btnDetalle = new Button { Text = "Ver Detalle", BackgroundColor = verdeBoton, Margin = new Thickness(70, 5) };
+                btnDetalle.Clicked += OnIrDetalleClick;
+                var item = new StackLayout { Margin = new Thickness(0, 10) };
+                item.Children.Add(lblSolicitud);
+                item.Children.Add(lblFecha);
+                item.Children.Add(lblEstado);
+                item.Children.Add(lblOrigen);
+                item.Children.Add(btnDetalle);
+                return item;
+            }),
+        };
+
+        lblCantidadSolicitudes = CrearTexto("0", 18);
+        lblCantidadSolicitudes.StyleId = "lblCantidadSolicitudes";
+        lblEmptyRecientes = CrearTexto("No hay solicitudes este mes", 16);
+        lblEmptyRecientes.StyleId = "lblEmptyRecientes";
+        ContenedorSolicitudesRecientes = CrearListaSolicitudes("ContenedorSolicitudesRecientes");
+        lblCantidadPasadas = CrearTexto("0", 18);
+        lblCantidadPasadas.StyleId = "lblCantidadPasadas";
+        lblEmptySolicitudesPasadas = CrearTexto("No hay solicitudes pasadas", 16);
+        lblEmptySolicitudesPasadas.StyleId = "lblEmptySolicitudesPasadas";
+        ContenedorSolicitudesPasadas = CrearListaSolicitudes("ContenedorSolicitudesPasadas");
+
+        var contenidoSolicitudes = new StackLayout { BackgroundColor = Colors.Black };
+        contenidoSolicitudes.Children.Add(CrearEncabezado(new ColumnDefinition { Width = GridLength.Star }));
+        contenidoSolicitudes.Children.Add(CrearBorde(txtBuscar, new Thickness(0, 1)));
+        contenidoSolicitudes.Children.Add(CrearBorde(fechaFiltro, new Thickness(0, 1)));
+        contenidoSolicitudes.Children.Add(btnLimpiarBusqueda);
+        contenidoSolicitudes.Children.Add(btnActualizar);
+        contenidoSolicitudes.Children.Add(CrearTexto("Solicitudes del Mes", 22));
+        contenidoSolicitudes.Children.Add(lblCantidadSolicitudes);
+        contenidoSolicitudes.Children.Add(lblEmptyRecientes);
+        contenidoSolicitudes.Children.Add(ContenedorSolicitudesRecientes);
+        contenidoSolicitudes.Children.Add(CrearTexto("Solicitudes Pasadas", 22));
+        contenidoSolicitudes.Children.Add(lblCantidadPasadas);
+        contenidoSolicitudes.Children.Add(lblEmptySolicitudesPasadas);
+        contenidoSolicitudes.Children.Add(ContenedorSolicitudesPasadas);
+
+        tabView.Items.Add(new TabViewItem
+        {
+            HeaderText = "Mis Solicitudes",
+            Content = contenidoSolicitudes,
+        });
+
         var contenedor = new VerticalStackLayout();
         contenedor.Children.Add(tabView);
         Content = contenedor;
 
-        var nombres = new Microsoft.Maui.Controls.Internals.NameScope();
+        Microsoft.Maui.Controls.Internals.INameScope nombres = new Microsoft.Maui.Controls.Internals.NameScope();
         Microsoft.Maui.Controls.Internals.NameScope.SetNameScope(this, nombres);
         nombres.RegisterName("tabView", tabView);
         nombres.RegisterName("cboIps", cboIps);
@@ -749,6 +774,16 @@ public partial class SolicitarVehiculo : ContentPage
         nombres.RegisterName("lblDatos", lblDatos);
         nombres.RegisterName("qrCode", qrCode);
         nombres.RegisterName("lblQr", lblQr);
+        nombres.RegisterName("txtBuscar", txtBuscar);
+        nombres.RegisterName("fechaFiltro", fechaFiltro);
+        nombres.RegisterName("btnLimpiarBusqueda", btnLimpiarBusqueda);
+        nombres.RegisterName("btnActualizar", btnActualizar);
+        nombres.RegisterName("lblCantidadSolicitudes", lblCantidadSolicitudes);
+        nombres.RegisterName("lblEmptyRecientes", lblEmptyRecientes);
+        nombres.RegisterName("ContenedorSolicitudesRecientes", ContenedorSolicitudesRecientes);
+        nombres.RegisterName("lblCantidadPasadas", lblCantidadPasadas);
+        nombres.RegisterName("lblEmptySolicitudesPasadas", lblEmptySolicitudesPasadas);
+        nombres.RegisterName("ContenedorSolicitudesPasadas", ContenedorSolicitudesPasadas);
     }
 
 }

@@ -23,8 +23,8 @@ namespace MelnoRen
     /// </summary>
     internal static class SolicitudVehiculoHttp
     {
-        // Ajustar segun entorno:
-        static readonly string BaseUrl = "http://10.0.2.2:5139/";   // Android
+        // Ajustar segun entorno: Constants.SolicitudVehiculo_Api
+        static string BaseUrl => Data.Constants.SolicitudVehiculo_Api;
 
         /// <summary>
         /// One HttpClient is shared by every call on this helper, and it is never disposed. It has

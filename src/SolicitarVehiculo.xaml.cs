@@ -77,6 +77,21 @@ public partial class SolicitarVehiculo : ContentPage
         }
     }
 
+    /// <summary>
+    /// Signs the driver in again when no token is stored.
+    /// </summary>
+    private async Task VerificarToken()
+    {
+        if (String.IsNullOrEmpty(Preferences.Default.Get("Token", "")))
+        {
+            var resultConductor = await _loginConductorService.LoginConductor(new PLoginConductor() { Documento = "<DOCUMENTO_CONDUCTOR>", Pin = 0 });
+            if (resultConductor != null)
+            {
+                Preferences.Default.Set("Token", resultConductor.Token);
+            }
+        }
+    }
+
     private async void RadButton_Clicked(object sender, EventArgs e)
     {
         try
@@ -92,6 +107,8 @@ public partial class SolicitarVehiculo : ContentPage
                 }
                 else
                 {
+                    // The accepted professional is the one whose requests the page lists.
+                    Application.Current.Resources["ProfesionalActual"] = new Models.ProfesionalClass { FK_Persona = data.Servicio.UsuarioPasajeroId, NombreCompleto = data.NombreCompletoProfesional };
                     // Selecting this header moves to the confirm tab. tabView_SelectionChanged
                     // allows that only while a staff member is set in data.
                     hdrConfirmar.IsSelected = true;

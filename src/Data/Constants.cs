@@ -18,6 +18,9 @@ namespace MelnoRen.Data
 
         public static string Selberio_Api_Enviroment= "https://erp.fleet.example:8600/";
 
+        // Request API of SolicitudVehiculoHttp; ajustar segun entorno (10.0.2.2 is the Android emulator's host).
+        public static string SolicitudVehiculo_Api = "http://10.0.2.2:5139/";
+
 
 
 		#region Services
