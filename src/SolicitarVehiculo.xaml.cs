@@ -189,6 +189,7 @@ public partial class SolicitarVehiculo : ContentPage
         if (resultProfesiones.Count > 0)
         {
             cboProfesion.ItemsSource = resultProfesiones;
+            cboProfesion.DisplayMemberPath = "Nombre";
             // The user's direccion value is compared with profession names to preselect one. With
             // no user or an empty direccion, nothing is preselected and the reload button stays
             // enabled.
@@ -205,7 +206,6 @@ public partial class SolicitarVehiculo : ContentPage
                         break;
                     }
                 }
-                cboProfesion.DisplayMemberPath = "Nombre";
                 cboProfesion.SelectedItem = resultProfesiones[profesion];
                 btnRecargar.IsEnabled = false;
             }

@@ -131,17 +131,24 @@ namespace MelnoRen.Stubs.Host
                 EnHilo(() =>
                 {
                     (anterior as IPageController)?.SendDisappearing();
+                    // The window's page with a handler subscribes the window's alerts.
+                    DarManejador(Ventana.Page);
                     if (nueva != null)
                     {
-                        if (nueva.Handler == null)
-                        {
-                            var manejador = new ManejadorVista();
-                            manejador.SetMauiContext(Ventana.Handler.MauiContext);
-                            nueva.Handler = manejador;
-                        }
+                        DarManejador(nueva);
                         ((IPageController)nueva).SendAppearing();
                     }
                 });
+            }
+        }
+
+        void DarManejador(Page pagina)
+        {
+            if (pagina.Handler == null)
+            {
+                var manejador = new ManejadorVista();
+                manejador.SetMauiContext(Ventana.Handler.MauiContext);
+                pagina.Handler = manejador;
             }
         }
 

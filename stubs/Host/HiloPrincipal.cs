@@ -16,7 +16,8 @@ namespace MelnoRen.Stubs.Host
             Errores = errores;
         }
 
-        public Thread Hilo { get; }
+        /// <summary>The thread that pumps now: the one that runs the host's commands.</summary>
+        public Thread Hilo { get; private set; }
 
         Action<string> Errores { get; }
 
@@ -48,6 +49,7 @@ namespace MelnoRen.Stubs.Host
         public void Bombear(TimeSpan limite)
         {
             var anterior = Current;
+            Hilo = Thread.CurrentThread;
             SetSynchronizationContext(this);
             var fin = DateTime.UtcNow + limite;
             try

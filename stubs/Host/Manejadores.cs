@@ -15,7 +15,14 @@ namespace MelnoRen.Stubs.Host
 
     class ManejadorVista : ViewHandler<IView, object>
     {
-        public ManejadorVista() : base(new PropertyMapper<IView, ViewHandler<IView, object>>())
+        // A navigation page's request is done at once: there is no screen to animate.
+        static readonly CommandMapper<IView, ManejadorVista> comandos = new()
+        {
+            [nameof(IStackNavigation.RequestNavigation)] = (manejador, vista, pedido) =>
+                ((IStackNavigation)vista).NavigationFinished(((NavigationRequest)pedido).NavigationStack),
+        };
+
+        public ManejadorVista() : base(new PropertyMapper<IView, ViewHandler<IView, object>>(), comandos)
         {
         }
 

@@ -41,8 +41,7 @@ namespace MelnoRen.Data.Services
                 {
                     _client.DefaultRequestHeaders.Remove("Authorization");
                 }
-                // The token is refreshed on this client per call; the fixed-vehicle method below
-                // reuses whatever header this one last set.
+                // The token is refreshed on this client per call.
                 _client.DefaultRequestHeaders.Add("Authorization", "Bearer " + Preferences.Default.Get<string>("Token",""));
 
                 var content = new StringContent(JsonSerializer.Serialize(data, _serializerOptions), Encoding.UTF8, "application/json");
@@ -72,9 +71,13 @@ namespace MelnoRen.Data.Services
         {
             try
             {
-                // No Authorization header is set here, so the request carries a token only if
-                // UpdateAsignarSiguienteVehiculoEnTurno ran earlier on this same instance.
                 Uri uri = new Uri(string.Format(Constants.Services_Selberio_API_NG, "api/ServiciosMidenexTurnos/UpdateAsignarVehiculoFijoEnTurno", string.Empty));
+
+                if (_client.DefaultRequestHeaders != null)
+                {
+                    _client.DefaultRequestHeaders.Remove("Authorization");
+                }
+                _client.DefaultRequestHeaders.Add("Authorization", "Bearer " + Preferences.Default.Get<string>("Token",""));
 
                 var content = new StringContent(JsonSerializer.Serialize(data, _serializerOptions), Encoding.UTF8, "application/json");
                 HttpResponseMessage response = await _client.PostAsync(uri, content);
