@@ -94,6 +94,11 @@ public partial class VerQr : ContentPage
 
     async void GoToHome(System.Object sender, EventArgs e)
     {
+        // After a request this page stands in place of the shell, which has to come back first.
+        if (Shell.Current == null)
+        {
+            Application.Current.MainPage = new AppShell();
+        }
         await Shell.Current.GoToAsync("//MainPage");
     }
 
