@@ -10,7 +10,6 @@ using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui.Controls.Internals;
 using Telerik.Maui.Controls;
-using Telerik.Maui.Controls.AutoComplete;
 using Telerik.Maui.Controls.Compatibility.Barcode;
 
 namespace MelnoRen.Stubs.Host
@@ -28,14 +27,9 @@ namespace MelnoRen.Stubs.Host
 
         public string UrlApi { get; private set; }
 
-        public App Aplicacion { get; private set; }
-
         public Window Ventana { get; private set; }
 
         public IServiceProvider Servicios { get; private set; }
-
-        /// <summary>The alerts shown so far, as printed.</summary>
-        public List<string> Alertas { get; } = new();
 
         public static Anfitrion Iniciar()
         {
@@ -60,11 +54,11 @@ namespace MelnoRen.Stubs.Host
                 var mauiApp = MauiProgram.CreateMauiApp();
                 Servicios = new ServiciosAnfitrion(mauiApp.Services, MostrarAlerta);
                 var contexto = new MauiContext(Servicios);
-                Aplicacion = (App)mauiApp.Services.GetRequiredService<IApplication>();
-                Aplicacion.Handler = new ManejadorElemento<IApplication>();
-                Aplicacion.Handler.SetMauiContext(contexto);
-                Aplicacion.Handler.SetVirtualView(Aplicacion);
-                Ventana = (Window)((IApplication)Aplicacion).CreateWindow(new ActivationState(contexto));
+                var aplicacion = (App)mauiApp.Services.GetRequiredService<IApplication>();
+                aplicacion.Handler = new ManejadorElemento<IApplication>();
+                aplicacion.Handler.SetMauiContext(contexto);
+                aplicacion.Handler.SetVirtualView(aplicacion);
+                Ventana = (Window)((IApplication)aplicacion).CreateWindow(new ActivationState(contexto));
                 var manejador = new ManejadorElemento<IWindow>();
                 manejador.SetMauiContext(contexto);
                 Ventana.Handler = manejador;
@@ -77,7 +71,6 @@ namespace MelnoRen.Stubs.Host
         Task<bool> MostrarAlerta(Page pagina, AlertArguments argumentos)
         {
             string alerta = $"ALERT {argumentos.Title}: {argumentos.Message.Replace("\n", " ")} [{argumentos.Accept ?? argumentos.Cancel}]";
-            Alertas.Add(alerta);
             Escribir(alerta);
             return Task.FromResult(false);
         }

@@ -70,11 +70,7 @@ namespace Telerik.Maui.Controls
             };
         }
 
-        public string TextoDe(object item)
-        {
-            var propiedad = string.IsNullOrEmpty(TextSearchPath) ? null : item.GetType().GetProperty(TextSearchPath);
-            return (propiedad == null ? item : propiedad.GetValue(item))?.ToString() ?? string.Empty;
-        }
+        public string TextoDe(object item) => RadComboBox.TextoDe(item, TextSearchPath);
 
         void OnSelectedItemChanged(object item)
         {

@@ -75,13 +75,18 @@ namespace Telerik.Maui.Controls
         /// <summary>
         /// The value shown for an item: its DisplayMemberPath property, or the item itself.
         /// </summary>
-        public string TextoDe(object item)
+        public string TextoDe(object item) => TextoDe(item, DisplayMemberPath);
+
+        /// <summary>
+        /// The item's property at the path, as text; the item itself without a path.
+        /// </summary>
+        internal static string TextoDe(object item, string ruta)
         {
             if (item == null)
             {
                 return string.Empty;
             }
-            var propiedad = string.IsNullOrEmpty(DisplayMemberPath) ? null : item.GetType().GetProperty(DisplayMemberPath);
+            var propiedad = string.IsNullOrEmpty(ruta) ? null : item.GetType().GetProperty(ruta);
             return (propiedad == null ? item : propiedad.GetValue(item))?.ToString() ?? string.Empty;
         }
 

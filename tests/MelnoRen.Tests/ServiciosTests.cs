@@ -15,37 +15,37 @@ namespace MelnoRen.Tests
         T Servicio<T>() => app.Servicios.GetRequiredService<T>();
 
         [Fact]
-        public void SinTokenCadaServicioDevuelveLoQueDiceSuComentario()
+        public async Task SinTokenCadaServicioDevuelveLoQueDiceSuComentario()
         {
             Preferences.Default.Remove("Token");
 
-            Assert.Null(Servicio<IIpssService>().GetIpss().Result);
-            Assert.Empty(Servicio<IProfesionesService>().GetProfesionesActivas().Result);
-            Assert.Empty(Servicio<IProgramaService>().GetProgramas().Result);
-            Assert.Null(Servicio<IServicioDatosAdicionalesService>().PostLeeProfesionalesEnTurnosServiciosProgramados(new PPostLeeProfesionalesEnTurnosServiciosProgramados { IpsId = 1 }).Result);
-            var usuario = Servicio<IUsuarioPasajeroPorDocumentoService>().GetRCDUsuarioPasajeroPorDocumento(new PUsuarioPasajeroPorDocumento { documento = "52000001", clienteId = Constants.midenexClienteId }).Result;
+            Assert.Null(await Servicio<IIpssService>().GetIpss());
+            Assert.Empty(await Servicio<IProfesionesService>().GetProfesionesActivas());
+            Assert.Empty(await Servicio<IProgramaService>().GetProgramas());
+            Assert.Null(await Servicio<IServicioDatosAdicionalesService>().PostLeeProfesionalesEnTurnosServiciosProgramados(new PPostLeeProfesionalesEnTurnosServiciosProgramados { IpsId = 1 }));
+            var usuario = await Servicio<IUsuarioPasajeroPorDocumentoService>().GetRCDUsuarioPasajeroPorDocumento(new PUsuarioPasajeroPorDocumento { documento = "52000001", clienteId = Constants.midenexClienteId });
             Assert.Equal(0, usuario.Id);
             Assert.Null(usuario.direccion);
-            Assert.Null(Servicio<IConductorVehiculoService>().ConductorVehiculosGetConductorVehiculoId(901).Result);
+            Assert.Null(await Servicio<IConductorVehiculoService>().ConductorVehiculosGetConductorVehiculoId(901));
             var turnos = Servicio<IServiciosMidenexTurnosService>();
-            Assert.Null(turnos.UpdateAsignarSiguienteVehiculoEnTurno(new PUpdateAsignarSiguienteVehiculoEnTurno { YET = 2026, MOT = 1, DIT = 1 }).Result);
-            Assert.Null(turnos.UpdateAsignarVehiculoFijoEnTurno(new PUpdateAsignarVehiculoFijoEnTurno { servicioId = 5001, YET = 2026, MOT = 1, DIT = 1 }).Result);
+            Assert.Null(await turnos.UpdateAsignarSiguienteVehiculoEnTurno(new PUpdateAsignarSiguienteVehiculoEnTurno { YET = 2026, MOT = 1, DIT = 1 }));
+            Assert.Null(await turnos.UpdateAsignarVehiculoFijoEnTurno(new PUpdateAsignarVehiculoFijoEnTurno { servicioId = 5001, YET = 2026, MOT = 1, DIT = 1 }));
         }
 
         [Fact]
-        public void UnLoginRechazadoOUnApiInalcanzableDanSusRespuestasDeError()
+        public async Task UnLoginRechazadoOUnApiInalcanzableDanSusRespuestasDeError()
         {
             string url = Constants.Services_Selberio_API_NG;
             var login = Servicio<ILoginConductor>();
             try
             {
                 Constants.Services_Selberio_API_NG = app.UrlApi + "otra/{0}";
-                Assert.Null(login.LoginConductor(new PLoginConductor { Documento = "<DOCUMENTO_CONDUCTOR>" }).Result);
+                Assert.Null(await login.LoginConductor(new PLoginConductor { Documento = "<DOCUMENTO_CONDUCTOR>" }));
 
                 // Only this service tells an exception (an empty list) from an error status (null).
                 Constants.Services_Selberio_API_NG = "http://127.0.0.1:1/{0}";
-                Assert.Empty(Servicio<IServicioDatosAdicionalesService>().PostLeeProfesionalesEnTurnosServiciosProgramados(new PPostLeeProfesionalesEnTurnosServiciosProgramados { IpsId = 1 }).Result);
-                Assert.Null(login.LoginConductor(new PLoginConductor { Documento = "<DOCUMENTO_CONDUCTOR>" }).Result);
+                Assert.Empty(await Servicio<IServicioDatosAdicionalesService>().PostLeeProfesionalesEnTurnosServiciosProgramados(new PPostLeeProfesionalesEnTurnosServiciosProgramados { IpsId = 1 }));
+                Assert.Null(await login.LoginConductor(new PLoginConductor { Documento = "<DOCUMENTO_CONDUCTOR>" }));
             }
             finally
             {
