@@ -72,8 +72,9 @@ public partial class SolicitarVehiculo : ContentPage
         {
             Preferences.Default.Set("Token", resultConductor.Token);
             var items = await _IpssService.GetIpss();
-            cboIps.ItemsSource = items;
+            // The path comes first: a new ItemsSource starts ComboBoxHelper's measuring, which reads it.
             cboIps.DisplayMemberPath = "IpsNombre";
+            cboIps.ItemsSource = items;
         }
     }
 
