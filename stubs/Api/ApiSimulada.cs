@@ -36,21 +36,15 @@ namespace MelnoRen.Stubs.Api
                 await next();
             });
 
-            app.MapPost("/api/login/loginconductorLG04", (SolicitudLogin login) =>
+            app.MapPost("/api/login/loginconductorLG04", () =>
             {
                 string token = Guid.NewGuid().ToString("N");
                 tokens[token] = true;
-                return Results.Ok(new { resultado = true, conductorID = 1, nombreConductor = login.Documento, token, mensaje = "OK" });
+                return Results.Ok(new { resultado = true, token });
             });
             DatosSelberio.Mapear(app);
             DatosSolicitudes.Mapear(app);
             return app;
         }
-    }
-
-    public class SolicitudLogin
-    {
-        public string Documento { get; set; }
-        public int Pin { get; set; }
     }
 }
