@@ -71,7 +71,7 @@ namespace MelnoRen
 
             await Task.Run(() =>
             {
-                var paint = new SKPaint
+                using var paint = new SKPaint
                 {
                     Typeface = SKTypeface.FromFamilyName(comboBox.FontFamily),
                     TextSize = (float)(comboBox.FontSize * scale)
@@ -80,14 +80,15 @@ namespace MelnoRen
                 PropertyInfo pinfo = null;
                 foreach (var item in comboBox.ItemsSource)
                 {
-                    if (pinfo == null)
+                    if (pinfo == null && !string.IsNullOrEmpty(comboBox.DisplayMemberPath))
                     {
                         // The property is looked up once, on the first item, so every item is
                         // expected to be of that item's type.
                         pinfo = item.GetType().GetProperty(comboBox.DisplayMemberPath);
                     }
 
-                    var text = pinfo.GetValue(item).ToString();
+                    // Without the property the item's own text is measured; a null value as empty.
+                    var text = (pinfo != null ? pinfo.GetValue(item) : item)?.ToString() ?? string.Empty;
                     var w = paint.MeasureText(text);
 
                     if (w > width)

@@ -50,7 +50,7 @@ public partial class SolicitarVehiculo : ContentPage
         {
             // Picking index 0 fires cboIps_SelectionChanged, which loads the staff list for that
             // provider.
-            var primeraIps = listaResultado.First();
+            var primeraIps = listaResultado.FirstOrDefault();
             if (primeraIps != null)
             {
                 listaIps = listaResultado;
@@ -92,12 +92,12 @@ public partial class SolicitarVehiculo : ContentPage
 
     private async void cargarProgramaNuevo(TabViewItem contenido)
     {
-        // Expects the tab content to be a StackLayout whose first child is a Grid holding the
-        // combo with this StyleId.
-        Grid grid = (contenido.Content as StackLayout).Children[0] as Grid;
+        // Expects the tab content to be a StackLayout whose borders hold the combo with this
+        // StyleId.
+        var bordes = (contenido.Content as StackLayout).Children.OfType<RadBorder>().Select(b => b.Content);
 
-        // Encuentra el ComboBox en el Grid
-        RadComboBox cboDestino = grid.Children.FirstOrDefault(c => c is RadComboBox && ((RadComboBox)c).StyleId == "cboPrograma") as RadComboBox;
+        // Encuentra el ComboBox en los bordes
+        RadComboBox cboDestino = bordes.FirstOrDefault(c => c is RadComboBox && ((RadComboBox)c).StyleId == "cboPrograma") as RadComboBox;
         // These programme names are left out of the choice list.
         var listaNueva = (await api.GetProgramas()).Where(x =>
             x.Nombre != "AIPD" && x.Nombre != "PBIS" && x.Nombre != "SALUD RURAL" && x.Nombre != "SALUD A TU CASA"
@@ -113,10 +113,10 @@ public partial class SolicitarVehiculo : ContentPage
 
     private async void cargarProfesionNuevo(TabViewItem contenido)
     {
-        Grid grid = (contenido.Content as StackLayout).Children[0] as Grid;
+        var bordes = (contenido.Content as StackLayout).Children.OfType<RadBorder>().Select(b => b.Content);
 
-        // Encuentra el ComboBox en el Grid
-        RadComboBox cboDestino = grid.Children.FirstOrDefault(c => c is RadComboBox && ((RadComboBox)c).StyleId == "cboProfesion") as RadComboBox;
+        // Encuentra el ComboBox en los bordes
+        RadComboBox cboDestino = bordes.FirstOrDefault(c => c is RadComboBox && ((RadComboBox)c).StyleId == "cboProfesion") as RadComboBox;
         var listaNueva = await api.GetProfesiones(); 
 
 
@@ -139,9 +139,10 @@ public partial class SolicitarVehiculo : ContentPage
         var tabview = contenedorTabView();
 
         StackLayout contenido = (StackLayout)tabview.Content;
-        Grid gridLoginDefinitivo = (Grid)contenido.Children[0];
+        // Every tab's first child is its header, a Frame around a Grid.
+        Grid gridLoginDefinitivo = (Grid)((Frame)contenido.Children[0]).Content;
         // The key is written only after the server accepts a request in btnSolicitar_Clicked. With
-        // no saved request, the current tab's first child is hidden instead.
+        // no saved request, the grid of the current tab's header is hidden instead.
         if (Preferences.ContainsKey("DatosSolicitudVehiculo"))
         {
             var datosConductorJson = Preferences.Get("DatosSolicitudVehiculo", null);
@@ -150,7 +151,8 @@ public partial class SolicitarVehiculo : ContentPage
             {
                 // The query has no parameters, so the status shown comes only from what this
                 // endpoint returns.
-                var loadProfile = await new HttpClient().GetFromJsonAsync<ResultadoSolicitudVehiculo>(
+                using var clienteEstado = new HttpClient();
+                var loadProfile = await clienteEstado.GetFromJsonAsync<ResultadoSolicitudVehiculo>(
                     "https://sci.example/ReportesvvE/v05/ws/v1.2/informe_vehiculo_personal.php?");
 
                 if (loadProfile != null)
@@ -243,7 +245,7 @@ public partial class SolicitarVehiculo : ContentPage
 
             StackLayout contenido2 = (StackLayout)tabview2.Content;
 
-            Grid grid = (Grid)contenido2.Children[0];
+            Grid grid = (Grid)((Frame)contenido2.Children[0]).Content;
 
             grid.IsVisible = false;
         }
@@ -303,12 +305,12 @@ public partial class SolicitarVehiculo : ContentPage
         var jsonData = JsonSerializer.Serialize(SolicitudVehiculoRequest);
         var url = "https://sci.example/ReportesvvE/v05/ws/solicitud_vehiculo_personal.php?";
 
-        var httpClient = new HttpClient();
+        using var httpClient = new HttpClient();
         var content = new StringContent(jsonData, System.Text.Encoding.UTF8, "application/json");
 
         try
         {
-            var response = await httpClient.PostAsync(url, content);
+            using var response = await httpClient.PostAsync(url, content);
             if (response.IsSuccessStatusCode)
             {
                 // The server reports acceptance with codigo "1" inside a successful HTTP response.

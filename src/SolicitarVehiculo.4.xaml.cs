@@ -424,9 +424,10 @@ namespace MelnoRen
             try
             {
                 // This method has no finally block. Every return below and the catch reset
-                // _cargando by hand. A new exit path must do the same, or every later load and
-                // search returns here and the page stops refreshing.
-                if (_cargando) return;
+                // _cargando by hand. A new exit path must do the same, or every later search
+                // waits here and the page stops refreshing. A search that comes while a load or
+                // another search runs waits for it, so the lists end on the latest text and date.
+                while (_cargando) await Task.Delay(50);
                 _cargando = true;
 
                 // The text is trimmed and lowercased, and the fields below are lowercased too,
@@ -629,8 +630,8 @@ namespace MelnoRen
         }
 
         /// <summary>
-        /// Clearing sets the date picker to today rather than to no date. Whenever the picker
-        /// reports a value, the search keeps only requests on that day.
+        /// Clearing sets the date picker to no date. Whenever the picker reports a value, the
+        /// search keeps only requests on that day.
         /// </summary>
         async void OnLimpiarBusqueda(object? sender, EventArgs e)
         {
@@ -639,8 +640,8 @@ namespace MelnoRen
             // Limpiar campo de texto
             txtBuscar.Text = string.Empty;
             
-            // Resetear DatePicker a fecha actual
-            fechaFiltro.Date = DateTime.Now;
+            // Resetear DatePicker sin fecha
+            fechaFiltro.Date = null;
             
             // Ocultar botones de limpiar
             btnLimpiarBusqueda.IsVisible = false;

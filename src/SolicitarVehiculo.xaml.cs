@@ -149,7 +149,11 @@ public partial class SolicitarVehiculo : ContentPage
         // assignment mode.
         Preferences.Default.Set("ips", serializedItem);
         var serviciosDatosAdicionales = await _ServiciosDatosAdicionalesService.PostLeeProfesionalesEnTurnosServiciosProgramados(new PPostLeeProfesionalesEnTurnosServiciosProgramados() { IpsId = ips.Id });
-        serviciosDatosAdicionales.Add(new ResultServiciosDatosAdicionales() { ApellidosProfesional = "PEREZ RUIZ", DocumentoProfesional = "1000000001", Id = 409655, IpsId = 10, IPS = new Data.Model.Local.IPSs() { CicloCorto = true, CicloLargo = false, Ciudad = null, CiudadId = 585, Id = 10, IpsNombre = "IPS DE PRUEBA" }, NombresProfesional = "MARIA JOSE", Pin = 0, PinCoordinador = true, Programa = new Data.Model.Local.Programas() { Activo = -1, Id = 1, Prefactura = "POR HORAS", Programa = "PROGRAMA DE PRUEBA", SubPrograma ="DOMICILIARIO: (PALIATIVOS, AGUDOS, CRÓNICOS)" }, ProgramaId = 1, Servicio = new Servicios() { Id = 1, Fecha = DateTime.Now, UsuarioPasajeroId = 12 } });
+        // The fixed test professional belongs to the test clinic (Id 10) and is offered there only.
+        if (serviciosDatosAdicionales != null && ips.Id == 10)
+        {
+            serviciosDatosAdicionales.Add(new ResultServiciosDatosAdicionales() { ApellidosProfesional = "PEREZ RUIZ", DocumentoProfesional = "1000000001", Id = 409655, IpsId = 10, IPS = new Data.Model.Local.IPSs() { CicloCorto = true, CicloLargo = false, Ciudad = null, CiudadId = 585, Id = 10, IpsNombre = "IPS DE PRUEBA" }, NombresProfesional = "MARIA JOSE", Pin = 0, PinCoordinador = true, Programa = new Data.Model.Local.Programas() { Activo = -1, Id = 1, Prefactura = "POR HORAS", Programa = "PROGRAMA DE PRUEBA", SubPrograma ="DOMICILIARIO: (PALIATIVOS, AGUDOS, CRÓNICOS)" }, ProgramaId = 1, Servicio = new Servicios() { Id = 1, Fecha = DateTime.Now, UsuarioPasajeroId = 12 } });
+        }
 
         if (serviciosDatosAdicionales != null && serviciosDatosAdicionales.Count > 0)
         {
@@ -196,18 +200,18 @@ public partial class SolicitarVehiculo : ContentPage
             // enabled.
             if (resultadoUsuario != null && resultadoUsuario.direccion != "")
             {
+                profesion = -1;
                 for (int i = 0; i < resultProfesiones.Count; i++)
                 {
                     if (resultProfesiones[i].Nombre == resultadoUsuario.direccion)
                     {
                         // Here profesion holds a list index. btnConfirmar_Clicked later overwrites
-                        // it with a profession Id. If no name matches, whatever value is already
-                        // in the field is used as the index.
+                        // it with a profession Id. If no name matches, nothing is preselected.
                         profesion = i;
                         break;
                     }
                 }
-                cboProfesion.SelectedItem = resultProfesiones[profesion];
+                cboProfesion.SelectedItem = resultProfesiones.ElementAtOrDefault(profesion);
                 btnRecargar.IsEnabled = false;
             }
         }
@@ -219,10 +223,11 @@ public partial class SolicitarVehiculo : ContentPage
         if (resultProgramas.Count > 0)
         {
             cboPrograma.ItemsSource = resultProgramas;
+            programa = -1;
             for (int i = 0; i < resultProgramas.Count; i++)
             {
-                // The staff member's SubPrograma picks the program. If none matches, the index
-                // already held in programa is used.
+                // The staff member's SubPrograma picks the program. If none matches, nothing is
+                // preselected.
                 if (resultProgramas[i].SubPrograma == data.Programa.SubPrograma)
                 {
                     programa = i;
@@ -230,7 +235,7 @@ public partial class SolicitarVehiculo : ContentPage
                 }
             }
             cboPrograma.DisplayMemberPath = "SubPrograma"; 
-            cboPrograma.SelectedItem = resultProgramas[programa];
+            cboPrograma.SelectedItem = resultProgramas.ElementAtOrDefault(programa);
             btnRecargar.IsEnabled = false;
         }
     }
@@ -282,6 +287,8 @@ public partial class SolicitarVehiculo : ContentPage
                         programa = p.Id;
                     }
                 }
+                // A service with no date is asked for with the current one, as the QR page shows it.
+                DateTime fechaServicio = data.Servicio.Fecha ?? DateTime.Now;
                 var ipsSerializada = Preferences.Default.Get("ips", "");
                 var ips = JsonSerializer.Deserialize<IPSs>(ipsSerializada, _serializerOptions);
                 // CicloCorto takes precedence over CicloLargo. If neither flag is set, or the
@@ -301,11 +308,11 @@ public partial class SolicitarVehiculo : ContentPage
                         ProgramaId = programa,
                         ProfesionId = profesion,
                         IpsId = data.IpsId,
-                        DIT = data.Servicio.Fecha.Value.Day,
-                        MOT = data.Servicio.Fecha.Value.Month,
-                        YET = data.Servicio.Fecha.Value.Year,
-                        HOT = data.Servicio.Fecha.Value.Hour,
-                        MIT = data.Servicio.Fecha.Value.Minute,
+                        DIT = fechaServicio.Day,
+                        MOT = fechaServicio.Month,
+                        YET = fechaServicio.Year,
+                        HOT = fechaServicio.Hour,
+                        MIT = fechaServicio.Minute,
                         servicioId = data.ServicioId
                     };
 
@@ -326,11 +333,11 @@ public partial class SolicitarVehiculo : ContentPage
                         ProgramaId = programa,
                         ProfesionId = profesion,
                         IpsId = data.IpsId,
-                        DIT = data.Servicio.Fecha.Value.Day,
-                        MOT = data.Servicio.Fecha.Value.Month,
-                        YET = data.Servicio.Fecha.Value.Year,
-                        HOT = data.Servicio.Fecha.Value.Hour,
-                        MIT = data.Servicio.Fecha.Value.Minute
+                        DIT = fechaServicio.Day,
+                        MOT = fechaServicio.Month,
+                        YET = fechaServicio.Year,
+                        HOT = fechaServicio.Hour,
+                        MIT = fechaServicio.Minute
                     };
 
                     resultadoAsignacionMidenex = await _ServiciosMidenexTurnosService.UpdateAsignarSiguienteVehiculoEnTurno(pUpdateAsignarSiguienteVehiculoEnTurno);

@@ -9,7 +9,7 @@ namespace MelnoRen.Stubs.Api
         public record Ips(int Id, string IpsNombre, int CiudadId, bool CicloCorto, bool CicloLargo);
         public record ProgramaDato(int Id, string Programa, string SubPrograma, string Prefactura, int Activo);
         public record Profesion(int Id, string Nombre, bool Activo);
-        public record Profesional(int Id, int ServicioId, int IpsId, int ProgramaId, string Nombres, string Apellidos, string Documento, int UsuarioPasajeroId, int Hora);
+        public record Profesional(int Id, int ServicioId, int IpsId, int ProgramaId, string Nombres, string Apellidos, string Documento, int UsuarioPasajeroId, int? Hora);
         public record Pasajero(int Id, int ClienteId, string Documento, string Nombres, string Apellidos, string Direccion, string Celular);
         public record Conductor(int Id, string Nombres, string Apellidos, string Documento, string Celular);
         public record ConductorVehiculo(int Id, Conductor Conductor, int VehiculoId, string Placa);
@@ -91,7 +91,7 @@ namespace MelnoRen.Stubs.Api
         static object Servicio(Profesional p) => new
         {
             id = p.ServicioId,
-            fecha = DateTime.Today.AddHours(p.Hora),
+            fecha = p.Hora == null ? (DateTime?)null : DateTime.Today.AddHours(p.Hora.Value),
             usuarioPasajeroId = p.UsuarioPasajeroId,
         };
 
@@ -155,8 +155,7 @@ namespace MelnoRen.Stubs.Api
                 });
             });
 
-            // The app asks for the link with its id written right after the name, as it calls it.
-            app.MapGet("/api/ConductorVehiculos/GetConductorVehiculo{id:int}", (DatosSelberio d, int id) =>
+            app.MapGet("/api/ConductorVehiculos/GetConductorVehiculo/{id:int}", (DatosSelberio d, int id) =>
             {
                 var v = d.Vinculos.FirstOrDefault(x => x.Id == id);
                 return v == null ? Results.NotFound() : Results.Ok(new

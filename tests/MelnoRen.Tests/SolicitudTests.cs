@@ -62,11 +62,34 @@ namespace MelnoRen.Tests
             Assert.Contains(SinVehiculo, Solicitar("3001234567"));
             Assert.Equal("btnSolicitar Button: Solicitar Vehiculo", Linea("btnSolicitar"));
 
-            // The page's own test professional has no service with a fixed vehicle: the call answers 404.
+            // A service with no fixed vehicle: the call answers 404.
+            app.Api.Services.GetRequiredService<DatosSelberio>().VehiculoFijo.Clear();
             Hacer("tab 0");
-            Confirmar(0, 2, "1000000001");
+            Confirmar(0, 0, "52000001");
             Assert.Contains(SinVehiculo, Solicitar("3001234567"));
             Assert.Equal("btnSolicitar Button: Solicitar Vehiculo", Linea("btnSolicitar"));
+        }
+
+        [Fact]
+        public void SinFuncionariosEnTurnoOConLaConsultaRechazadaLaIpsLoDice()
+        {
+            const string SinFuncionarios = "ALERT Error: No existen funcionarios para asignar Por favor verifique mas tarde [Aceptar]";
+            app.Api.Services.GetRequiredService<DatosSelberio>().EnTurno.RemoveAll(p => p.IpsId == 1);
+            Assert.Contains(SinFuncionarios, Hacer("pick cboIps 0"));
+
+            Preferences.Default.Set("Token", "vencido");
+            Assert.Contains(SinFuncionarios, Hacer("pick cboIps 1"));
+        }
+
+        [Fact]
+        public void UnServicioSinFechaSePideConLaFechaDeHoy()
+        {
+            app.Api.Services.GetRequiredService<DatosSelberio>().EnTurno.Add(new(203, 6003, 2, 3, "SOFIA", "RIOS", "1030000005", 305, null));
+            Confirmar(1, 2, "1030000005");
+            Hacer("pick cboProfesion 0");
+            Solicitar("3001234567");
+
+            Assert.Contains($"Fecha de programacion: {DateTime.Now:d}", Linea("lblDatos"));
         }
 
         [Fact]
@@ -95,7 +118,7 @@ namespace MelnoRen.Tests
             Assert.Contains("1 Confirmar Datos *", Linea("tabView"));
 
             Hacer("tab 0");
-            Assert.Equal("cboFuncionario AutoComplete: \"\" (Funcionario) items: 0) LUISA MARTINEZ SOTO | 1) JORGE PEREZ VELEZ | 2) MARIA JOSE PEREZ RUIZ", Linea("cboFuncionario"));
+            Assert.Equal("cboFuncionario AutoComplete: \"\" (Funcionario) items: 0) LUISA MARTINEZ SOTO | 1) JORGE PEREZ VELEZ", Linea("cboFuncionario"));
             Assert.Equal("txtCedula Entry: \"\" (Documento)", Linea("txtCedula"));
             Assert.Contains("ALERT Error: Por favor seleccione un funcionario [Aceptar]", Hacer("type txtCedula 1010000003", "tap Confirmar Datos"));
 
@@ -143,6 +166,24 @@ namespace MelnoRen.Tests
         }
 
         [Fact]
+        public void TrasUnaSolicitudFallidaOtroFuncionarioSinCoincidenciasNoTieneProfesionNiPrograma()
+        {
+            var datos = app.Api.Services.GetRequiredService<DatosSelberio>();
+            datos.ColaTurno.Clear();
+            Confirmar(1, 0, "1010000003");
+            Assert.Contains(SinVehiculo, Solicitar("3001234567"));
+
+            // Neither the passenger's profession nor the professional's program is on the lists now.
+            datos.Pasajeros[3] = datos.Pasajeros[3] with { Direccion = "PSICOLOGO" };
+            Hacer("tab 0", "pick cboFuncionario 1");
+            datos.Programas.RemoveAt(0);
+            Hacer("type txtCedula 1020000004", "tap Confirmar Datos");
+            Assert.StartsWith("cboProfesion ComboBox: \"\"", Linea("cboProfesion"));
+            Assert.StartsWith("cboPrograma ComboBox: \"\"", Linea("cboPrograma"));
+            Assert.EndsWith("items: 0) CRÓNICOS | 1) TERAPIAS DOMICILIARIAS", Linea("cboPrograma"));
+        }
+
+        [Fact]
         public void RecargarVuelveACargarProfesionYProgramaCuandoNoCargaron()
         {
             var programas = app.Api.Services.GetRequiredService<DatosSelberio>().Programas;
@@ -167,6 +208,12 @@ namespace MelnoRen.Tests
 
             Assert.Equal(Math.Max(paint.MeasureText("IPS NORTE"), paint.MeasureText("IPS SUR")), cboIps.DropDownWidth, 3);
             Assert.True(cboIps.DropDownWidth > paint.MeasureText("IPS SUR"));
+
+            // A clinic with no name, on the page that comes back after a request.
+            app.Api.Services.GetRequiredService<DatosSelberio>().Clinicas.Add(new(3, null, 1, false, true));
+            Hacer("pick cboIps 1", "pick cboFuncionario 0", "type txtCedula 1010000003", "tap Confirmar Datos",
+                "type txtCelular 3001234567", "tap Solicitar Vehiculo", "tap back_arrow.png");
+            Assert.Equal(paint.MeasureText("IPS NORTE"), ((RadComboBox)app.Buscar("cboIps")).DropDownWidth, 3);
         }
     }
 }

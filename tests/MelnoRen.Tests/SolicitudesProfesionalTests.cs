@@ -81,15 +81,17 @@ namespace MelnoRen.Tests
         }
 
         [Fact]
-        public void LimpiarVaciaElTextoYPoneLaFechaDeHoy()
+        public void LimpiarVaciaElTextoYLaFechaYMuestraTodas()
         {
             AbrirSolicitudes(0, 0, "52000001");
-            Hacer("type txtBuscar palma", "tap Limpiar Busqueda");
+            var mes = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
+            Hacer("type txtBuscar palma", $"date fechaFiltro {mes.AddMonths(-1).AddDays(14):yyyy-MM-dd}", "tap Limpiar Busqueda");
 
             Assert.Equal("txtBuscar Entry: \"\" (Buscar)", Linea("txtBuscar"));
-            Assert.Equal($"fechaFiltro DatePicker: {DateTime.Now:yyyy-MM-dd}", Linea("fechaFiltro"));
+            Assert.Equal("fechaFiltro DatePicker: (none)", Linea("fechaFiltro"));
             Assert.Equal("", Linea("btnLimpiarBusqueda"));
             Assert.Equal(new[] { "1002", "1003", "1001" }, Numeros("ContenedorSolicitudesRecientes"));
+            Assert.Equal(new[] { "1004", "1005", "1006" }, Numeros("ContenedorSolicitudesPasadas"));
         }
 
         [Fact]

@@ -29,7 +29,7 @@ namespace MelnoRen.Data.Services
         {
             try
             {
-                Uri uri = new Uri(string.Format(Constants.Services_Selberio_API_NG, "api/ConductorVehiculos/GetConductorVehiculo" + data.ToString(), string.Empty));
+                Uri uri = new Uri(string.Format(Constants.Services_Selberio_API_NG, "api/ConductorVehiculos/GetConductorVehiculo/" + data.ToString(), string.Empty));
                 if (_client.DefaultRequestHeaders != null)
                 {
                     _client.DefaultRequestHeaders.Remove("Authorization");
