@@ -97,7 +97,7 @@ public partial class SolicitarVehiculo : ContentPage
         var bordes = (contenido.Content as StackLayout).Children.OfType<RadBorder>().Select(b => b.Content);
 
         // Encuentra el ComboBox en los bordes
-        RadComboBox cboDestino = bordes.FirstOrDefault(c => c is RadComboBox && ((RadComboBox)c).StyleId == "cboPrograma") as RadComboBox;
+        RadComboBox cboDestino = bordes.OfType<RadComboBox>().FirstOrDefault(c => c.StyleId == "cboPrograma");
         // These programme names are left out of the choice list.
         var listaNueva = (await api.GetProgramas()).Where(x =>
             x.Nombre != "AIPD" && x.Nombre != "PBIS" && x.Nombre != "SALUD RURAL" && x.Nombre != "SALUD A TU CASA"
@@ -116,7 +116,7 @@ public partial class SolicitarVehiculo : ContentPage
         var bordes = (contenido.Content as StackLayout).Children.OfType<RadBorder>().Select(b => b.Content);
 
         // Encuentra el ComboBox en los bordes
-        RadComboBox cboDestino = bordes.FirstOrDefault(c => c is RadComboBox && ((RadComboBox)c).StyleId == "cboProfesion") as RadComboBox;
+        RadComboBox cboDestino = bordes.OfType<RadComboBox>().FirstOrDefault(c => c.StyleId == "cboProfesion");
         var listaNueva = await api.GetProfesiones(); 
 
 
@@ -136,47 +136,47 @@ public partial class SolicitarVehiculo : ContentPage
     {
         await VerificarToken();
 
-        var tabview = contenedorTabView();
+        var pestana = pestanaSeleccionada();
 
-        StackLayout contenido = (StackLayout)tabview.Content;
+        StackLayout contenido = (StackLayout)pestana.Content;
         // Every tab's first child is its header, a Frame around a Grid.
-        Grid gridLoginDefinitivo = (Grid)((Frame)contenido.Children[0]).Content;
+        Grid gridEncabezado = (Grid)((Frame)contenido.Children[0]).Content;
         // The key is written only after the server accepts a request in btnSolicitar_Clicked. With
         // no saved request, the grid of the current tab's header is hidden instead.
         if (Preferences.ContainsKey("DatosSolicitudVehiculo"))
         {
-            var datosConductorJson = Preferences.Get("DatosSolicitudVehiculo", null);
-            SolicitudVehiculoQrRapido datoConductor = JsonConversor.JsonAClase<SolicitudVehiculoQrRapido>(datosConductorJson);
-            if (datoConductor != null)
+            var solicitudGuardadaJson = Preferences.Get("DatosSolicitudVehiculo", null);
+            SolicitudVehiculoQrRapido solicitudGuardada = JsonConversor.JsonAClase<SolicitudVehiculoQrRapido>(solicitudGuardadaJson);
+            if (solicitudGuardada != null)
             {
                 // The query has no parameters, so the status shown comes only from what this
                 // endpoint returns.
                 using var clienteEstado = new HttpClient();
-                var loadProfile = await clienteEstado.GetFromJsonAsync<ResultadoSolicitudVehiculo>(
+                var informe = await clienteEstado.GetFromJsonAsync<ResultadoSolicitudVehiculo>(
                     "https://sci.example/ReportesvvE/v05/ws/v1.2/informe_vehiculo_personal.php?");
 
-                if (loadProfile != null)
+                if (informe != null)
                 {
-                    Grid gridDos = (Grid)tabView.Items[2].Content;
-                    StackLayout stackLayoutQr = (StackLayout)gridDos.Children[0];
+                    Grid gridQr = (Grid)tabView.Items[2].Content;
+                    StackLayout stackLayoutQr = (StackLayout)gridQr.Children[0];
                     Grid grid = (Grid)stackLayoutQr.Children[0];
                     grid.IsVisible = true;
 
                     Label datosSolicitud = (Label)stackLayoutQr.Children[2];
-                    datosSolicitud.Text = loadProfile.nombre.ToString();
+                    datosSolicitud.Text = informe.nombre.ToString();
 
                     Label datosConductor = (Label)stackLayoutQr.Children[4];
-                    datosConductor.Text = loadProfile.nombre_conductor.ToString();
+                    datosConductor.Text = informe.nombre_conductor.ToString();
 
                     RadBarcode codigoQr = (RadBarcode)stackLayoutQr.Children[5];
                     codigoQr.Symbology = new QRCode();
                     // The QR encodes the request JSON saved as qrVehiculo, not the server reply.
-                    codigoQr.Value = datoConductor.qrVehiculo;
+                    codigoQr.Value = solicitudGuardada.qrVehiculo;
                     Label textoQr = (Label)stackLayoutQr.Children[6];
 
 
 
-                    var estado = loadProfile.estado;
+                    var estado = informe.estado;
                     // Status codes: "1" in process, "5" approved, "3" rejected. Any other value
                     // shows the generic text for traffic agents.
                     switch (estado)
@@ -215,15 +215,15 @@ public partial class SolicitarVehiculo : ContentPage
                         datosFuncionario.IsVisible = true;
                         Label funcionario = (Label)stackLayoutQr.Children[3];
                         funcionario.IsVisible = true;
-                        funcionario.Text = loadProfile.nombre_usuario_solicitante.ToString();
+                        funcionario.Text = informe.nombre_usuario_solicitante.ToString();
 
                         RadBorder qrBorde = (RadBorder)contenido.Children[1];
                         qrBorde.IsVisible = true;
                     }
                     else
                     {
-                        RadBarcode qrcode = (RadBarcode)gridLoginDefinitivo.Children[0];
-                        Label qrMarca = (Label)gridLoginDefinitivo.Children[1];
+                        RadBarcode qrcode = (RadBarcode)gridEncabezado.Children[0];
+                        Label qrMarca = (Label)gridEncabezado.Children[1];
                         qrcode.IsVisible = false; 
                         qrMarca.IsVisible= false; 
 
@@ -241,13 +241,7 @@ public partial class SolicitarVehiculo : ContentPage
         }
         else
         {
-            var tabview2 = contenedorTabView();
-
-            StackLayout contenido2 = (StackLayout)tabview2.Content;
-
-            Grid grid = (Grid)((Frame)contenido2.Children[0]).Content;
-
-            grid.IsVisible = false;
+            gridEncabezado.IsVisible = false;
         }
 
 
@@ -277,9 +271,9 @@ public partial class SolicitarVehiculo : ContentPage
     /// </summary>
     private async void btnSolicitar_Clicked(object sender, EventArgs e)
     {
-        var tabviewConfirmar = contenedorTabView();
+        var pestanaConfirmar = pestanaSeleccionada();
 
-        StackLayout contenidoConfirmar = (StackLayout)tabviewConfirmar.Content;
+        StackLayout contenidoConfirmar = (StackLayout)pestanaConfirmar.Content;
 
         var funcionarioSeleccionado = cboFuncionario.SelectedItem as Profesional;
         // Throws if no programme or profession is selected, since SelectedItem is cast and used
@@ -333,14 +327,14 @@ public partial class SolicitarVehiculo : ContentPage
                         telFijoVictima = "",
                         idViaLlegada = "",
                         idEps = "",
-                        qrVehiculo = JsonConversor.CalseAJson(SolicitudVehiculoRequest),
+                        qrVehiculo = JsonConversor.ClaseAJson(SolicitudVehiculoRequest),
                         idUser = "10000001",
                         token = "10000001",
                         res_prelim = "prueba-desde-movil",
                     };
                     // Saving under this key is what makes verificarSolicitud show the QR tab from
                     // now on.
-                    Preferences.Set("DatosSolicitudVehiculo", JsonConversor.CalseAJson(SolicitudVehiculoQrRapido));
+                    Preferences.Set("DatosSolicitudVehiculo", JsonConversor.ClaseAJson(SolicitudVehiculoQrRapido));
 
                     tabView.SelectedIndex = 2;
                 }
@@ -352,10 +346,9 @@ public partial class SolicitarVehiculo : ContentPage
 
             }
         }
-        catch (Exception ex)
+        catch (Exception)
         {
             // Failures are caught and the message is discarded, so the user sees no error text.
-            string message = ex.Message;
         }
         finally
         {
@@ -372,7 +365,7 @@ public partial class SolicitarVehiculo : ContentPage
 
 
 
-    private TabViewItem contenedorTabView()
+    private TabViewItem pestanaSeleccionada()
     {
         // FindByName only finds the tab view because InitializeComponent registers it under
         // "tabView" in this page's NameScope.

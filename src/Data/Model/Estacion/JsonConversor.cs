@@ -9,6 +9,6 @@ namespace Estación_de_trabajo.Models
     {
         public static T JsonAClase<T>(string json) => JsonSerializer.Deserialize<T>(json);
 
-        public static string CalseAJson(object clase) => JsonSerializer.Serialize(clase);
+        public static string ClaseAJson(object clase) => JsonSerializer.Serialize(clase);
     }
 }
