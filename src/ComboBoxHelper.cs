@@ -105,9 +105,7 @@ namespace MelnoRen
         internal static double GetPixelScale()
         {
             // Fixed at 1, so a font size of 14 is measured as 14 units.
-            var pixelScale = 1d;
-
-            return pixelScale;
+            return 1d;
         }
 
     }

@@ -33,8 +33,6 @@ namespace MelnoRen.Data.Services
             {
                 Uri uri = new Uri(string.Format(Constants.Services_Selberio_API_NG, "api/login/loginconductorLG04", string.Empty));
 
-                var content1 = new StringContent(JsonSerializer.Serialize(data, _serializerOptions), Encoding.UTF8, "application/json");
-
                 HttpResponseMessage _Response = await _client.PostAsJsonAsync<PLoginConductor>(uri, data);
 
                 if (_Response.IsSuccessStatusCode)

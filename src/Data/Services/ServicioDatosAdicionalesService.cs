@@ -46,9 +46,8 @@ namespace MelnoRen.Data.Services
                 }
                 _client.DefaultRequestHeaders.Add("Authorization", "Bearer " + Preferences.Default.Get<string>("Token", ""));
 
-                var content = new StringContent(JsonSerializer.Serialize(data, _serializerOptions), Encoding.UTF8, "application/json");
                 // The body is serialized by PostAsJsonAsync with its own defaults, not with
-                // _serializerOptions; the content built above is never sent.
+                // _serializerOptions.
                 HttpResponseMessage response = await _client.PostAsJsonAsync(uri, data);
 
                 if (response.IsSuccessStatusCode)

@@ -51,8 +51,7 @@ namespace MelnoRen.Data.Services
 
                 if (response.IsSuccessStatusCode)
                 {
-                    ServiciosMidenexTurnos datos = JsonSerializer.Deserialize<ServiciosMidenexTurnos>(await response.Content.ReadAsStringAsync(), _serializerOptions);
-                    return datos;
+                    return JsonSerializer.Deserialize<ServiciosMidenexTurnos>(await response.Content.ReadAsStringAsync(), _serializerOptions);
                 }
                 else
                 {
@@ -84,8 +83,7 @@ namespace MelnoRen.Data.Services
 
                 if (response.IsSuccessStatusCode)
                 {
-                    ServiciosMidenexTurnos datos = JsonSerializer.Deserialize<ServiciosMidenexTurnos>(await response.Content.ReadAsStringAsync(), _serializerOptions);
-                    return datos;
+                    return JsonSerializer.Deserialize<ServiciosMidenexTurnos>(await response.Content.ReadAsStringAsync(), _serializerOptions);
                 }
                 else
                 {

@@ -48,15 +48,13 @@ namespace MelnoRen.Data.Services
                 // only.
                 _client.DefaultRequestHeaders.Add("Authorization", "Bearer " + Preferences.Default.Get<string>("Token",""));
 
-                var content = new StringContent(JsonSerializer.Serialize(data, _serializerOptions), Encoding.UTF8, "application/json");
-                // PostAsJsonAsync serializes with its own defaults; the camelCase content above is
-                // not what is sent.
+                // PostAsJsonAsync serializes with its own defaults, not with the camelCase
+                // _serializerOptions.
                 HttpResponseMessage response = await _client.PostAsJsonAsync(uri, data);
 
                 if (response.IsSuccessStatusCode)
                 {
-                    ResultUsuarioPasajeroPorDocumento datos = JsonSerializer.Deserialize<ResultUsuarioPasajeroPorDocumento>(await response.Content.ReadAsStringAsync(), _serializerOptions);
-                    return datos;
+                    return JsonSerializer.Deserialize<ResultUsuarioPasajeroPorDocumento>(await response.Content.ReadAsStringAsync(), _serializerOptions);
                 }
                 else
                 {
