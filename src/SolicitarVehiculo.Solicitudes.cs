@@ -18,7 +18,7 @@ using MelnoRen.Models;
 namespace MelnoRen
 {
     /// <summary>
-    /// PAGE: Manejo de solicitudes de vehiculo (COMPLETO).
+    /// PAGE: Manejo de solicitudes de vehiculo.
     /// </summary>
     [XamlFilePath("SolicitarVehiculo.xaml")]
     public partial class SolicitarVehiculo : ContentPage

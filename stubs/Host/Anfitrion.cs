@@ -16,8 +16,6 @@ namespace MelnoRen.Stubs.Host
 {
     public sealed class Anfitrion : IDisposable
     {
-        const string ClaveAlerta = "Microsoft.Maui.Controls.DisplayAlert";
-
         readonly StringBuilder salida = new();
         readonly Dictionary<(ItemsView, object), View> itemsRealizados = new();
         HiloPrincipal hilo;

@@ -7,6 +7,8 @@ namespace MelnoRen.Stubs.Host
 {
     class ServiciosAnfitrion : IKeyedServiceProvider
     {
+        const string ClaveAlerta = "Microsoft.Maui.Controls.DisplayAlert";
+
         readonly IServiceProvider app;
         readonly Func<Page, AlertArguments, Task<bool>> alerta;
 
@@ -19,7 +21,7 @@ namespace MelnoRen.Stubs.Host
         public object GetService(Type serviceType) => app.GetService(serviceType);
 
         public object GetKeyedService(Type serviceType, object serviceKey) =>
-            "Microsoft.Maui.Controls.DisplayAlert".Equals(serviceKey) && serviceType == alerta.GetType()
+            ClaveAlerta.Equals(serviceKey) && serviceType == alerta.GetType()
                 ? alerta
                 : ((IKeyedServiceProvider)app).GetKeyedService(serviceType, serviceKey);
 
